@@ -15,5 +15,6 @@ namespace dllexport_issue.dep
     {
         one,
         two,
+        EnumValue,
     }
 }
