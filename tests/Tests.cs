@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using csharp_plugin;
 using dllexport_issue;
 using dllexport_issue.dep;
+using ImportApp;
 using Xunit;
 
 public class Tests
@@ -35,4 +36,7 @@ public class Tests
         Assert.All(filled[..3], v => Assert.True(v >= 0));
         Assert.Equal(-1, filled[3]);
     }
+
+    [Fact]
+    public void ExportMethodRunsExecute() => ImportClass.ExportMethod();
 }

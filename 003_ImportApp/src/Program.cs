@@ -15,7 +15,7 @@ namespace ImportApp
         /// <summary>
         /// Must match the native export's convention, or x86 calls corrupt the stack.
         /// </summary>
-        [DllImport("ExportLib.dll", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("ExportLib.dll", EntryPoint = "Execute", CallingConvention = CallingConvention.StdCall)]
         public static extern void ExportMethod();
     }
 }
