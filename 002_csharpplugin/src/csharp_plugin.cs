@@ -65,11 +65,11 @@ namespace csharp_plugin
             var managedArray = new int[argc];
             Marshal.Copy(args, managedArray, 0, argc);
             // Starting at 1 makes an empty array (argc 0) return 1; {2, 3, 4} gives 24.
-            int R = 1;
+            int product = 1;
             foreach (var i in managedArray) {
-                R *= i;
+                product *= i;
             }
-            return R;
+            return product;
         }
         static public void FillBuffer([MarshalAs(UnmanagedType.I4)] int size, IntPtr mem)
         {
