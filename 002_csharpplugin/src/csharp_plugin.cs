@@ -56,8 +56,7 @@ namespace csharp_plugin
         }
         static public IntPtr NewRGBInstance([MarshalAs(UnmanagedType.I4)] int r,[MarshalAs(UnmanagedType.I4)] int g, [MarshalAs(UnmanagedType.I4)] int b)
         {
-            var s = new RGBStruct(r, g, b);
-            return ToUnmanagedMemory(s);
+            return ToUnmanagedMemory(new RGBStruct(r, g, b));
         }
         [return: MarshalAs(UnmanagedType.I4)]
         static public int Multiply([MarshalAs(UnmanagedType.I4)] int argc, IntPtr args)
